@@ -88,6 +88,12 @@ public class LevelSelection : MonoBehaviour
             if (!rightArrow.activeSelf)
                 rightArrow.SetActive(true);
         }
+        // A reward granted by MyAdsManager is handed out once and reset.
+        if (FindObjectOfType<MyAdsManager>().alreadyRewarded == 1)
+        {
+            FindObjectOfType<MyAdsManager>().alreadyRewarded = 0;
+            GetCashReward();
+        }
     }
     void UpdateGold(int _gold)
     {
@@ -695,7 +701,7 @@ public class LevelSelection : MonoBehaviour
                 missionCashReward = 7500;
                 missionStar1Condition = 15;
                 missionStar2Condition = 12;
-                missionStar3Condition = 75;
+                missionStar3Condition = 70;
                 break;
             case 30:
                 levelNumber.text = "MISSION 30";
@@ -711,7 +717,7 @@ public class LevelSelection : MonoBehaviour
                 missionGoldReward = 750;
                 missionCashReward = 7500;
                 missionStar1Condition = 15;
-                missionStar2Condition = 15;
+                missionStar2Condition = 13;
                 missionStar3Condition = 75;
                 break;
         }
@@ -751,6 +757,7 @@ public class LevelSelection : MonoBehaviour
                 shop.SetActive(true);
                 break;
             case "GetReward":
+                FindObjectOfType<MyAdsManager>().playRewardedVdeo();
                 break;
             case "Ad1":
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.firstgame");
@@ -786,6 +793,8 @@ public class LevelSelection : MonoBehaviour
             case "26":
             case "27":
             case "28":
+            case "29":
+            case "30":
                 // Mission buttons pass their own transform, so OnLevel reads the mission number
                 // from the button's name.
                 OnLevel(_gameObject.transform);

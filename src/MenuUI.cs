@@ -93,6 +93,13 @@ public class MenuUI : MonoBehaviour
                 GameObject.Find("BlockAds").SetActive(false);
             }
         }
+
+        // GAME REWARD
+        if (FindObjectOfType<MyAdsManager>().alreadyRewarded == 1)
+        {
+            FindObjectOfType<MyAdsManager>().alreadyRewarded = 0;
+            GetCashReward();
+        }
     }
 
     // UPDATE GOLD
@@ -146,6 +153,9 @@ public class MenuUI : MonoBehaviour
 
             case "GetReward":
                 {
+                    // FIND_OBJECT_OF_TYPE ||| MY-AD
+                    FindObjectOfType<MyAdsManager>().playRewardedVdeo();
+
                     break;
                 }
 

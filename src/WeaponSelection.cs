@@ -85,6 +85,13 @@ public class WeaponSelection : MonoBehaviour
     void Update()
     {
         UpdateCash(PlayerPrefs.GetInt("Cash", 0));
+
+        // A reward granted by MyAdsManager is handed out once and reset.
+        if (FindObjectOfType<MyAdsManager>().alreadyRewarded == 1)
+        {
+            FindObjectOfType<MyAdsManager>().alreadyRewarded = 0;
+            GetCashReward();
+        }
     }
 
     void UpdateGold(int _gold)
@@ -291,6 +298,7 @@ public class WeaponSelection : MonoBehaviour
                 shop.SetActive(true);
                 break;
             case "GetReward":
+                FindObjectOfType<MyAdsManager>().playRewardedVdeo();
                 break;
             case "Ad1":
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.firstgame");

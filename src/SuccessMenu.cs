@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The mission success panel.
+/// </summary>
+public class SuccessMenu : MonoBehaviour
+{
+    // Static, so it survives the scene load back to the menu; MenuUI then opens level selection
+    // and clears it.
+    public static bool showLevelSelection = false;
+}
