@@ -22,6 +22,9 @@ public class AdsTests : GameTest
 	{
 		Advertisement.isInitialized = false;
 		Ads.playRewardedVdeo();
+		Ads.playAdBetweenInterfaces();
+		Ads.PlayAdmobVideo();
+		Ads.playRewardedVdeo();
 		Ads.playAdsNoAdmob();
 		Ads.PlayAdmobVideo();
 		Assert.Equal(0, Ads.alreadyRewarded);

@@ -30,6 +30,9 @@ public class LevelSelectionTests : GameTest
 	{
 		Run("click Play");
 		Assert.False(Shown("Left"));
+		var levels = GameObject.Find("LevelSelection").GetComponent<LevelSelection>();
+		levels.OnClick(levels.leftArrow);
+		Assert.Equal((3, "MoveRight1"), (Page(1).plays, Page(1).lastPlayed));
 		Run("click Right");
 		Assert.Equal(("MoveLeft2", "MoveLeft1"), (Page(1).lastPlayed, Page(2).lastPlayed));
 		Assert.True(Shown("Left"));
@@ -38,7 +41,6 @@ public class LevelSelectionTests : GameTest
 		for (int i = 0; i < 5; i++)
 			Run("click Right");
 		Assert.False(Shown("Right"));
-		var levels = GameObject.Find("LevelSelection").GetComponent<LevelSelection>();
 		levels.OnClick(levels.rightArrow);
 		Assert.Equal((3, "MoveLeft1"), (Page(6).plays, Page(6).lastPlayed));
 		levels.OnClick(levels.leftArrow);
