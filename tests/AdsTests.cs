@@ -15,6 +15,12 @@ public class AdsTests : GameTest
 		Assert.True(Ads.finishedLoading);
 		Ads.ShowAdmobInterstitial();
 		Assert.Contains("Admob shows an interstitial", Output);
+
+		var production = new GameObject("ProductionAds").AddComponent<MyAdsManager>();
+		production.useProductionAds = true;
+		production.admobAppId = "production-app";
+		Engine.Frame();
+		Assert.Contains("Mobile Ads initialised: production-app", Output);
 	}
 
 	[Fact]
