@@ -32,6 +32,7 @@ public partial class Host
 		var store = Make("Store", null, false);
 		store.AddComponent<StoreMenu>();
 		var loading = Make("Loading", null, false);
+		loading.AddComponent<Loading>();
 
 		var menu = Make("MainMenu").AddComponent<MenuUI>();
 		menu.exit = Make("Exit", null, false);
@@ -175,6 +176,7 @@ public partial class Host
 		manager.gameUI.healthText = Label("Health", manager.gameUI.transform, "100%");
 		manager.missionSuccess = Make("MissionSuccess", null, false);
 		manager.missionSuccess.AddComponent<SuccessMenu>();
+		Make("Next", manager.missionSuccess.transform);
 		manager.missionFail = Make("MissionFail", null, false);
 
 		var ladder = Make("Ladder");

@@ -93,10 +93,11 @@ public class LevelSelectionTests : GameTest
 	}
 
 	[Fact]
-	public void LeavingStopsAtTheLoadingScreenMenuOrStore()
+	public void LeavingStartsTheChosenMissionOrReturnsToMenuOrStore()
 	{
-		Run("click Play", "click Play");
-		Assert.Equal((false, true), (Shown("LevelSelection"), Shown("Loading")));
+		Run("pref UnlockedLevels 3", "click Play", "click 2", "click Play");
+		Assert.Equal((false, true), (Shown("LevelSelection"), Shown("LevelManager")));
+		Assert.Equal(new Vector3(2, 0, 4), GameObject.Find("Player").transform.position);
 		host = new Host(Url("games.json"));
 		Run("click Play", "click Cross");
 		Assert.Equal((false, true), (Shown("LevelSelection"), Shown("MainMenu")));

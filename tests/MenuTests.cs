@@ -67,10 +67,10 @@ public class MenuTests : GameTest
 	[Fact]
 	public void WonMissionReturnsToLevelSelectionOnce()
 	{
-		SuccessMenu.showLevelSelection = true;
-		Run("scene Menu");
+		Run("pref LevelId 2", "pref UnlockedLevels 2", "scene Level", "text Targets 2/2", "wait 1.3", "click Next");
 		Assert.False(Shown("MainMenu"));
 		Assert.True(Shown("LevelSelection"));
+		Assert.Equal("MISSION 3", Label("LevelNumber"));
 		Assert.False(SuccessMenu.showLevelSelection);
 	}
 
