@@ -116,15 +116,21 @@ public class CrossPromotion : MonoBehaviour {
 
 		}
 
+		wwwJSON.Dispose ();
+
 	}
 
 	CrossPromotion_Game ParseJSON_ToGame (string json) {
 		
 		CrossPromotion_Games data = JsonUtility.FromJson<CrossPromotion_Games> (json);
 
-		// JsonUtility throws or leaves games null for bad JSON; an empty array passes this check
-		// and then fails on indexing.
+		// JsonUtility throws or leaves games null for bad JSON.
 		if (data.games != null) {
+
+			// An empty list, or one that holds only this game, has no other game to pick.
+			if (!System.Array.Exists (data.games, game => game.id != crossPromotion_Database.gameID)) {
+				return null;
+			}
 
 			CrossPromotion_Game newGame = new CrossPromotion_Game ();
 
@@ -202,6 +208,8 @@ public class CrossPromotion : MonoBehaviour {
 			// Pivot (0,0) is the sprite's lower-left corner.
 			Image_Background.sprite = Sprite.Create (tempTex, new Rect (0, 0, tempTex.width, tempTex.height), new Vector2 (0, 0));
 		}
+
+		imageRequest.Dispose ();
 
 		// Newest games show "NEW" instead of their price.
 		if (isNewGame == true) {

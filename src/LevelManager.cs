@@ -45,7 +45,7 @@ public class LevelManager : MonoBehaviour {
         for (int i = 0; i < (transform.GetChild(_levelId - 1).childCount); i++)
         {
             Transform _wayPoint = (transform.GetChild(_levelId - 1).GetChild(i).GetComponent<AI>().waypointGroup).transform;
-            transform.GetChild(_levelId - 1).GetChild(i).localPosition = _wayPoint.GetChild(0).position;
+            transform.GetChild(_levelId - 1).GetChild(i).position = _wayPoint.GetChild(0).position;
         }
         EnableEnemies(_levelId);
     }

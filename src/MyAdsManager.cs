@@ -163,6 +163,8 @@ public class MyAdsManager : MonoBehaviour {
 		}
 		
 		admobInterstitial = new InterstitialAd(interstitialAdId);
+		// The close handler is added once here; it loads the next interstitial after each close.
+		admobInterstitial.OnAdClosed += HandleOnAdClosed;
 
 		loadAdmobInterstitial ();
 
@@ -170,9 +172,6 @@ public class MyAdsManager : MonoBehaviour {
 
 	private void loadAdmobInterstitial() {
 		AdRequest request = new AdRequest.Builder().Build();
-		// The close handler is added on every load, and loads also happen from HandleOnAdClosed,
-		// so each close adds one more subscription.
-		admobInterstitial.OnAdClosed += HandleOnAdClosed;
 		admobInterstitial.LoadAd(request);
 	}
 

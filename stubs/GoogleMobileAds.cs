@@ -58,7 +58,13 @@ namespace GoogleMobileAds.Api
 		bool loaded;
 		public event EventHandler<EventArgs> OnAdClosed;
 		public InterstitialAd(string adUnitId) { }
-		public void LoadAd(AdRequest request) => loaded = true;
+
+		public void LoadAd(AdRequest request)
+		{
+			loaded = true;
+			Console.WriteLine("Admob loads an interstitial");
+		}
+
 		public bool IsLoaded() => loaded;
 
 		public void Show()

@@ -319,6 +319,7 @@ namespace UnityEngine
 
 		public string text => Encoding.UTF8.GetString(bytes);
 		public Texture2D texture => Texture2D.Decode(bytes);
+		public void Dispose() { } // nothing native is held here
 	}
 
 	public class Texture2D : Object

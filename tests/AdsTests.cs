@@ -14,7 +14,9 @@ public class AdsTests : GameTest
 		Assert.Contains("Unity Ads initialised", Output);
 		Assert.True(Ads.finishedLoading);
 		Ads.ShowAdmobInterstitial();
-		Assert.Contains("Admob shows an interstitial", Output);
+		Ads.ShowAdmobInterstitial();
+		Assert.Equal(2, Count("Admob shows an interstitial"));
+		Assert.Equal(3, Count("Admob loads an interstitial"));
 
 		var production = new GameObject("ProductionAds").AddComponent<MyAdsManager>();
 		production.useProductionAds = true;

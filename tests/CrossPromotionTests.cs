@@ -49,13 +49,13 @@ public class CrossPromotionTests : GameTest
 	}
 
 	[Fact]
-	public void AMissingOrEmptyListWarnsAndFinishes()
+	public void AMissingOrEmptyListOrOneOfOnlyThisGameWarnsAndFinishes()
 	{
-		foreach (var list in new[] { "missing.json", "games.json" })
+		foreach (var (list, json) in new[] { ("missing.json", "{}"), ("games.json", "{}"), ("games.json", "{\"games\": [{\"id\": 1}]}") })
 		{
-			WriteList("{}");
+			WriteList(json);
 			host = new Host(Url(list));
-			Run("wait 0.1");
+			Assert.True(System.Threading.Tasks.Task.Run(() => Run("wait 0.1")).Wait(5000));
 			Assert.True(Promotion.CrossPromotion_Finished);
 			Assert.False(Shown("Panel_CrossPromotion"));
 		}
